@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace RenvoVel.Tests
+{
+    public class WMIMethodsControllerTests : TestHost
+    {
+        [Fact]
+        public void DefragAnalyzeVolumesKeepsNonSystemVolumesThatNeedNoDefrag()
+        {
+            var volumes = WMIMethodsController.DefragAnalyzeVolumes();
+
+            Assert.Equal("C:\\", volumes.Single()["Caption"]);
+        }
+
+        [Fact]
+        public void DefragAnalyzerFindsVolumeByDeviceIdWithBackslashes()
+        {
+            var result = WMIMethodsController.DefragAnalyzer(@"\\?\Volume{1b2c3d4e-0000-0000-0000-200000000000}\").Single();
+
+            Assert.Equal("True", result["DefragRecommended"]);
+            Assert.Equal("0", result["ReturnValue"]);
+        }
+
+        [Fact]
+        public void UserAccountPasswordOpensTheUserAccountsDialog()
+        {
+            Assert.Equal("true", WMIMethodsController.UserAccountPassword().Single()["Run"]);
+
+            string log = Path.Combine(Temp, "state", "opened.log");
+            for (int i = 0; i < 50 && !File.Exists(log); i++)
+                Thread.Sleep(100);
+            Assert.Contains("netplwiz.exe", File.ReadAllText(log));
+        }
+    }
+}
