@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
+using PostSharp.Aspects;
 
 namespace RenvoVel
 {
     /// <summary>
     /// The start: "LorriliaService32 WMI &lt;Controller&gt; &lt;Method&gt; [args...]" calls one public
-    /// method of a controller, picked by name and argument count, and prints its result.
+    /// method of a controller, picked by name and argument count, and prints its result. The call
+    /// goes through the aspects on the method and its class ([LogAspect] logs it).
     /// </summary>
     public static class Program
     {
@@ -28,12 +30,12 @@ namespace RenvoVel
             object result;
             try
             {
-                object target = method.IsStatic ? null : Activator.CreateInstance(controller);
-                result = method.Invoke(target, arguments);
+                object target = method.IsStatic ? null : AspectInvoker.Invoke(controller.GetConstructor(Type.EmptyTypes), null, new object[0]);
+                result = AspectInvoker.Invoke(method, target, arguments);
             }
-            catch (TargetInvocationException ex)
+            catch (Exception ex)
             {
-                Console.Error.WriteLine(ex.InnerException.Message);
+                Console.Error.WriteLine(ex.Message);
                 return 1;
             }
 

@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Text;
+using System.Xml.Serialization;
 
 namespace RenvoVel
 {
@@ -13,7 +16,33 @@ namespace RenvoVel
         /// </summary>
         public static string AppDataFolder
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRILIA"); }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "LORRILIA"); }
+        }
+
+        /// <summary>
+        /// The path of a file in the app-data folder; a file that is missing there is first copied
+        /// from the default that ships beside the program, if there is one.
+        /// </summary>
+        public static string AppDataFile(string name)
+        {
+            string file = Path.Combine(AppDataFolder, name);
+            string shipped = Path.Combine(AppContext.BaseDirectory, name);
+            Directory.CreateDirectory(AppDataFolder);
+            if (!File.Exists(file) && File.Exists(shipped))
+                File.Copy(shipped, file);
+            return file;
+        }
+
+        public static T ReadXml<T>(string file)
+        {
+            using (FileStream stream = File.OpenRead(file))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+        }
+
+        public static void WriteXml<T>(string file, T value)
+        {
+            using (FileStream stream = File.Create(file))
+                new XmlSerializer(typeof(T)).Serialize(stream, value);
         }
 
         /// <summary>
@@ -22,6 +51,20 @@ namespace RenvoVel
         public static string GetValue(object value)
         {
             return value == null ? string.Empty : value.ToString();
+        }
+
+        /// <summary>
+        /// A WMI datetime (yyyyMMddHHmmss.ffffff+UUU), or null when there is none.
+        /// </summary>
+        public static DateTime? ParseWmiDate(object value)
+        {
+            string text = GetValue(value);
+            return text.Length < 14 ? null : DateTime.ParseExact(text.Substring(0, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        }
+
+        public static string ConvertFromBase64(string text)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(text));
         }
     }
 }

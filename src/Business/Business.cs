@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using Business.DataAccess.DataAccessFactory;
+using Business.DataAccess.Interfaces;
+using Entity;
 
 namespace Business
 {
@@ -7,7 +10,7 @@ namespace Business
     /// Base of the business classes: GetInformation reads through the data-access object that the
     /// factory gives for TData, and IsValid tells whether that read worked.
     /// </summary>
-    public abstract class Business<TInfo, TData>
+    public abstract class Business<TInfo, TData> where TData : IData<TInfo>
     {
         private bool valid;
 
@@ -17,7 +20,7 @@ namespace Business
         {
             try
             {
-                TInfo info = Read();
+                TInfo info = Data.Read();
                 valid = true;
                 return info;
             }
@@ -34,6 +37,14 @@ namespace Business
             return valid;
         }
 
-        protected abstract TInfo Read();
+        /// <summary>
+        /// The enabled definition of an alert key when its rule trips with the definition's
+        /// threshold, else null.
+        /// </summary>
+        protected static Alert MainAlert(List<Alert> definitions, string name, Func<int, bool> trips)
+        {
+            Alert definition = definitions == null ? null : definitions.Find(a => a.Name == name && a.Enabled);
+            return definition != null && trips(definition.Threshold) ? definition : null;
+        }
     }
 }

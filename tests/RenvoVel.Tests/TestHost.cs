@@ -29,6 +29,21 @@ namespace RenvoVel.Tests
             Environment.SetEnvironmentVariable("STUBS_STATE", Path.Combine(Temp, "state"));
             Repository = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "wmi-repository.json")));
             SaveRepository();
+            StaticFields.AlertsXML = null;
+            StaticFields.ClearMainAlerts();
+        }
+
+        protected string AppData(string name)
+        {
+            return Path.Combine(Temp, "config", "LORRILIA", name);
+        }
+
+        /// <summary>Sets a property on every instance of a class and saves the repository.</summary>
+        protected void Set(string className, string property, JsonNode value, string ns = "root\\CIMV2")
+        {
+            foreach (JsonNode instance in Instances(className, ns))
+                instance[property] = value?.DeepClone();
+            SaveRepository();
         }
 
         /// <summary>Writes Repository, as the test changed it, where the WMI stand-in reads it.</summary>

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using Entity;
+
+namespace Business.DataAccess.Interfaces
+{
+    /// <summary>
+    /// A data-access object: reads one kind of information from where the machine or the program
+    /// keeps it. Each business class has its own interface below.
+    /// </summary>
+    public interface IData<TInfo>
+    {
+        TInfo Read();
+    }
+
+    public interface IStorageDeviceData : IData<List<StorageDeviceInfo>> { }
+
+    public interface IMemoryData : IData<MemoryInfo> { }
+
+    public interface IBackupData : IData<BackupInfo> { }
+
+    public interface IBatteryData : IData<List<BatteryInfo>> { }
+
+    public interface ISoftwareUpdateData : IData<SoftwareUpdatesInfo> { }
+
+    public interface IRecoveryMediaData : IData<RecoveryMediaInfo> { }
+
+    public interface IFileAndPrintersData : IData<List<SharedObjectInfo>> { }
+
+    public interface IUserSettingsData : IData<UserSettingsInfo> { }
+
+    public interface ISettingsData : IData<SettingsInfo> { }
+
+    public interface IInitialValuesData : IData<InitialValuesInfo> { }
+
+    public interface ILargeEnterpriseData : IData<LargeEnterpriseInfo>
+    {
+        /// <summary>Picks LargeEnterprise.&lt;culture&gt;.xml over LargeEnterprise.xml when it is there.</summary>
+        string Culture { get; set; }
+    }
+}
