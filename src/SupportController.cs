@@ -1,13 +1,9 @@
 using System;
 using System.Net.NetworkInformation;
 using Entity;
-using NP = Business.NetworkProcessor;
-using Use = Business.UserProcessor;
-using Util;
 using Business;
 using Business.DataAccess;
 using Business.DataAccess.Interfaces;
-using PerformanceMonitor.Entities;
 using Aspect;
 
 namespace RenvoVel

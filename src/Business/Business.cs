@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Management;
 using Business.DataAccess.DataAccessFactory;
 using Business.DataAccess.Interfaces;
 using Entity;
@@ -8,7 +10,9 @@ namespace Business
 {
     /// <summary>
     /// Base of the business classes: GetInformation reads through the data-access object that the
-    /// factory gives for TData, and IsValid tells whether that read worked.
+    /// factory gives for TData, and IsValid tells whether that read worked. Data that can't be
+    /// read (WMI, a file, no instance) makes it invalid; other faults, such as an unreachable
+    /// support web service, go to the caller.
     /// </summary>
     public abstract class Business<TInfo, TData> where TData : IData<TInfo>
     {
@@ -24,7 +28,7 @@ namespace Business
                 valid = true;
                 return info;
             }
-            catch (Exception ex)
+            catch (Exception ex) when (ex is ManagementException || ex is IOException || ex is InvalidOperationException || ex is FormatException)
             {
                 RenvoVel.ErrorHandler.getInstance().handle(ex);
                 valid = false;

@@ -79,7 +79,7 @@ namespace RenvoVel.Tests
             }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Directory.Delete(Temp, true);
         }

@@ -20,6 +20,12 @@ namespace Business.DataAccess.DataAccess
             return RenvoVel.Util.GetValue(instance[property]);
         }
 
+        /// <summary>An array property as its items joined by ", ".</summary>
+        public static string List(ManagementBaseObject instance, string property)
+        {
+            return instance[property] is object[] items ? string.Join(", ", items) : Text(instance, property);
+        }
+
         public static long Number(ManagementBaseObject instance, string property)
         {
             return instance[property] == null ? 0 : System.Convert.ToInt64(instance[property]);

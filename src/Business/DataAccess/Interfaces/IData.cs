@@ -37,4 +37,35 @@ namespace Business.DataAccess.Interfaces
         /// <summary>Picks LargeEnterprise.&lt;culture&gt;.xml over LargeEnterprise.xml when it is there.</summary>
         string Culture { get; set; }
     }
+
+    public interface IPasswordData : IData<List<PasswordInfo>> { }
+
+    public interface IInternetConnectionData : IData<List<InternetConnection>> { }
+
+    public interface IFirewallData : IData<List<FirewallInfo>> { }
+
+    public interface IAntiVirusData : IData<List<AntiVirus>> { }
+
+    public interface IFingerprintData : IData<FingerprintInfo> { }
+
+    public interface IWarrantyData : IData<WarrantyInfo>
+    {
+        /// <summary>Ask the support web service even when the warranty is cached.</summary>
+        bool Refresh { get; set; }
+    }
+
+    public interface IProductRegistrationData : IData<ProductRegistrationInfo>
+    {
+        /// <summary>Ask the support web service even when the registration is cached.</summary>
+        bool Refresh { get; set; }
+    }
+
+    public interface IConfigurationHistoryData : IData<ConfigurationHistoryInfo>
+    {
+        /// <summary>
+        /// Every entry of the history, oldest first. A snapshot is taken first when there is none
+        /// of today yet, or always when forced.
+        /// </summary>
+        List<ConfigurationChangeInfo> History(bool forced);
+    }
 }

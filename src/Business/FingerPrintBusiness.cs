@@ -1,0 +1,12 @@
+using Business.DataAccess.Interfaces;
+using Entity;
+
+namespace Business
+{
+    /// <summary>
+    /// The fingerprint reader.
+    /// </summary>
+    public class FingerPrintBusiness : Business<FingerprintInfo, IFingerprintData>
+    {
+    }
+}

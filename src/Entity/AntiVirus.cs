@@ -1,0 +1,12 @@
+namespace Entity
+{
+    /// <summary>
+    /// An antivirus product (root\SecurityCenter2 AntiVirusProduct).
+    /// </summary>
+    public class AntiVirus
+    {
+        public string Name { get; set; }
+        public bool Enabled { get; set; }
+        public bool UpToDate { get; set; }
+    }
+}

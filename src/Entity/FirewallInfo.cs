@@ -1,0 +1,11 @@
+namespace Entity
+{
+    /// <summary>
+    /// A firewall product (root\SecurityCenter2 FirewallProduct).
+    /// </summary>
+    public class FirewallInfo
+    {
+        public string Name { get; set; }
+        public bool Enabled { get; set; }
+    }
+}
