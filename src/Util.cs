@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Xml.Serialization;
@@ -60,6 +63,16 @@ namespace RenvoVel
         {
             string text = GetValue(value);
             return text.Length < 14 ? null : DateTime.ParseExact(text.Substring(0, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Each item as a dictionary of its properties, lists left out, ending with a DIV entry.
+        /// </summary>
+        public static List<Dictionary<string, string>> ConvertToListDictionary<T>(List<T> items)
+        {
+            var properties = typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(p.PropertyType)).ToList();
+            return items.Select(item => properties.ToDictionary(p => p.Name, p => GetValue(p.GetValue(item))).Append(new KeyValuePair<string, string>("DIV", "DIV"))
+                .ToDictionary(e => e.Key, e => e.Value)).ToList();
         }
 
         public static string ConvertFromBase64(string text)

@@ -16,7 +16,7 @@ namespace Business
     /// </summary>
     public abstract class Business<TInfo, TData> where TData : IData<TInfo>
     {
-        private bool valid;
+        protected bool valid;
 
         protected TData Data { get; } = DataFactory.Create<TData>();
 

@@ -27,6 +27,7 @@ namespace RenvoVel.Tests
                 Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs", "bin") + ":" + path);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Temp, "config"));
             Environment.SetEnvironmentVariable("STUBS_STATE", Path.Combine(Temp, "state"));
+            Environment.SetEnvironmentVariable("DIAG_CATALOGUE", null);
             Repository = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "wmi-repository.json")));
             SaveRepository();
             StaticFields.AlertsXML = null;

@@ -68,4 +68,18 @@ namespace Business.DataAccess.Interfaces
         /// </summary>
         List<ConfigurationChangeInfo> History(bool forced);
     }
+
+    public interface IDeviceManagerData : IData<List<DeviceManagerInfo>> { }
+
+    public interface IPredictiveData : IData<PredictiveInfo> { }
+
+    /// <summary>The diagnostics engine: its catalogue (Read), its runs and their results.</summary>
+    public interface IDiagData : IData<List<DiagnosticModule>>
+    {
+        /// <summary>Starts a run of the tests the tokens select: a hardware scan or another run.</summary>
+        System.Diagnostics.Process Run(bool hardwareScan, string tokens);
+
+        /// <summary>The results of the last hardware scan or of the last other run.</summary>
+        List<DiagnosticTest> Results(bool hardwareScan);
+    }
 }
