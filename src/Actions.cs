@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using Entity;
 
@@ -42,7 +43,38 @@ namespace RenvoVel
             return Open("ShowProperties", "rundll32.exe", "shell32.dll,SHObjectProperties \"" + path + "\"");
         }
 
-        private static List<Dictionary<string, string>> Open(string key, string program, string arguments)
+        /// <summary>Creates the performance-monitor alert on committed memory over 90 %.</summary>
+        public static List<Dictionary<string, string>> CreateAlertMemory()
+        {
+            new PerformanceMonitor.Alerts().AddAlert("LORRILIA Memory", @"\Memory\% Committed Bytes In Use>90", 15, true);
+            return new List<Dictionary<string, string>> { new Dictionary<string, string> { { "CreateAlertMemory", "true" } } };
+        }
+
+        public static List<Dictionary<string, string>> RunDeviceManeger()
+        {
+            return Open("RunDeviceManeger", "mmc.exe", "devmgmt.msc");
+        }
+
+        public static List<Dictionary<string, string>> ShowTM()
+        {
+            return Open("ShowTM", "taskmgr.exe", string.Empty);
+        }
+
+        /// <summary>Opens a folder in the Windows explorer; false when the explorer can't be started.</summary>
+        public static bool OpenFolder(string folderPath)
+        {
+            try
+            {
+                Open("OpenFolder", "explorer.exe", "\"" + folderPath + "\"");
+                return true;
+            }
+            catch (Win32Exception)
+            {
+                return false;
+            }
+        }
+
+        internal static List<Dictionary<string, string>> Open(string key, string program, string arguments)
         {
             Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false });
             return new List<Dictionary<string, string>> { new Dictionary<string, string> { { key, "true" } } };

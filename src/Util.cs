@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.IO;
@@ -14,6 +15,11 @@ namespace RenvoVel
     /// </summary>
     public static class Util
     {
+        /// <summary>The ErrorHandler as WMIController names it, Util.ErrorHandler.</summary>
+        public class ErrorHandler : RenvoVel.ErrorHandler
+        {
+        }
+
         /// <summary>
         /// The program's own files: the folder LORRILIA under the user's application data.
         /// </summary>
@@ -71,8 +77,44 @@ namespace RenvoVel
         public static List<Dictionary<string, string>> ConvertToListDictionary<T>(List<T> items)
         {
             var properties = typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) || !typeof(IEnumerable).IsAssignableFrom(p.PropertyType)).ToList();
-            return items.Select(item => properties.ToDictionary(p => p.Name, p => GetValue(p.GetValue(item))).Append(new KeyValuePair<string, string>("DIV", "DIV"))
-                .ToDictionary(e => e.Key, e => e.Value)).ToList();
+            return items.Select(item => properties.Select(p => KeyValuePair.Create(p.Name, GetValue(p.GetValue(item))))
+                .Append(KeyValuePair.Create("DIV", "DIV")).ToDictionary(e => e.Key, e => e.Value)).ToList();
+        }
+
+        /// <summary>Bytes as gigabytes with two decimals; an empty size stays empty.</summary>
+        public static string ConvertBytesToGigabytes(string bytes)
+        {
+            return string.IsNullOrEmpty(bytes) ? string.Empty : (Convert.ToDouble(bytes, CultureInfo.InvariantCulture) / 1073741824).ToString("0.00", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Runs this program (as the 32-bit service would be run) with the words of the call, e.g.
+        /// RunCmd32("WMI WMIController ", "GetBatteryData32"), and returns what it printed.
+        /// </summary>
+        public static string RunCmd32(string command, string method)
+        {
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "LorriliaService32"), command + method) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        public static void RunApplication(string path, string arguments, bool wait)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(path, arguments ?? string.Empty) { UseShellExecute = false }))
+            {
+                if (wait)
+                    process.WaitForExit();
+            }
+        }
+
+        public static void RemoveLORRILIAAppDataFolder()
+        {
+            if (Directory.Exists(AppDataFolder))
+                Directory.Delete(AppDataFolder, true);
         }
 
         public static string ConvertFromBase64(string text)

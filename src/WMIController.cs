@@ -7,11 +7,8 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Threading;
 using System.Globalization;
-using Util;
-using Util.Log;
 using Business;
 using Entity;
-using Entity.Enumerator;
 using Entity.Attribute;
 using Entity.Status;
 using Business.SystemInfo;
@@ -945,6 +942,15 @@ namespace RenvoVel
             }
         }
 
+        /// <summary>
+        /// The battery data as a list, read by this process; GetBatteryData asks the 32-bit
+        /// service for it by this name.
+        /// </summary>
+        public static List<Dictionary<string, string>> GetBatteryData32()
+        {
+            return BatteryBusiness.GetBatteryDataIdea();
+        }
+
         private static string RunCmd(params string[] commands)
         {
             string output = string.Empty;
@@ -1206,7 +1212,7 @@ namespace RenvoVel
         {
             bool opened = Actions.OpenFolder(folderPath);
             if(!opened && folderPath != null && folderPath.IndexOfAny(Path.GetInvalidPathChars()) < 0){
-                string parameters="cmd.exe:::c/:::explorer.exe:::" + folderPath;
+                string parameters="cmd.exe:::/c:::explorer.exe:::" + folderPath;
                 ExecuteCMD(parameters);            
             }
             

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Business.DataAccess.Interfaces;
 using Entity;
 
@@ -8,5 +9,9 @@ namespace Business
     /// </summary>
     public class InitialValuesBusiness : Business<InitialValuesInfo, IInitialValuesData>
     {
+        public static List<Dictionary<string, string>> InitValues()
+        {
+            return RenvoVel.Util.ConvertToListDictionary(new List<InitialValuesInfo> { new InitialValuesBusiness().GetInformation() });
+        }
     }
 }

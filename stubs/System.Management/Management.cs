@@ -140,10 +140,18 @@ namespace System.Management
         }
 
         /// <summary>
-        /// Answers an instance method with the outputs the instance holds under the method's name.
+        /// Answers an instance method with the outputs the instance holds under the method's name;
+        /// Delete removes the instance from the repository.
         /// </summary>
         public ManagementBaseObject InvokeMethod(string methodName, ManagementBaseObject inParameters, InvokeMethodOptions options)
         {
+            if (methodName == "Delete" && Properties?.Parent is JsonArray instances)
+            {
+                JsonNode root = Properties.Root;
+                instances.Remove(Properties);
+                File.WriteAllText(Repository.FilePath, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+                return new ManagementBaseObject((JsonObject)JsonNode.Parse("{\"ReturnValue\": 0}"));
+            }
             if (Properties == null || Repository.Find(Properties, methodName) is not JsonObject outputs)
                 throw new ManagementException("Invalid method");
             return new ManagementBaseObject(outputs);
@@ -221,17 +229,10 @@ namespace System.Management
             Match match = Regex.Match(query, @"^\s*SELECT\s+(.+?)\s+FROM\s+(\w+)(?:\s+WHERE\s+(.+?))?\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (!match.Success)
                 throw new ManagementException("Invalid query");
-            var conditions = new List<(string Name, string Value)>();
-            if (match.Groups[3].Success)
-            {
-                foreach (string condition in Regex.Split(match.Groups[3].Value, @"\s+AND\s+", RegexOptions.IgnoreCase))
-                {
-                    Match c = Regex.Match(condition, @"^\s*(\w+)\s*=\s*('[^']*'|""[^""]*""|\S+)\s*$");
-                    if (!c.Success)
-                        throw new ManagementException("Invalid query");
-                    conditions.Add((c.Groups[1].Value, Repository.Unquote(c.Groups[2].Value)));
-                }
-            }
+            Match where = Regex.Match(match.Groups[3].Value, @"^(?:(\w+)\s*=\s*('[^']*'|""[^""]*""|[^\s'""]+)\s*(?:\bAND\s+|$))*$", RegexOptions.IgnoreCase);
+            if (!where.Success)
+                throw new ManagementException("Invalid query");
+            var conditions = where.Groups[1].Captures.Zip(where.Groups[2].Captures, (n, v) => (Name: n.Value, Value: Repository.Unquote(v.Value))).ToList();
             string[] selected = match.Groups[1].Value.Split(',').Select(p => p.Trim()).ToArray();
             string className = match.Groups[2].Value;
 

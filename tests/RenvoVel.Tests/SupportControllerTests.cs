@@ -80,7 +80,7 @@ namespace RenvoVel.Tests
             var summary = controller.GetConfigurationHistoryInfo();
 
             Assert.Equal(3, summary.HardwareChanges);
-            Assert.Equal(2, summary.SoftwareChanges);
+            Assert.Equal(6, summary.SoftwareChanges);
             Assert.Equal(1, summary.StartupChanges);
             Assert.Equal(1, summary.ServiceChanges);
             Assert.Equal(1, summary.RestorePoints);

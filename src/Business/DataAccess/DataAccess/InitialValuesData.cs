@@ -5,7 +5,8 @@ using Entity;
 namespace Business.DataAccess.DataAccess
 {
     /// <summary>
-    /// The machine facts: Win32_ComputerSystem (SystemFamily is the machine family), Win32_BIOS
+    /// The machine facts: Win32_ComputerSystem (the first word of SystemFamily is the machine
+    /// family, MachineTypeExtension, such as ThinkPad or IdeaPad), Win32_BIOS
     /// and Win32_OperatingSystem.
     /// </summary>
     public class InitialValuesData : IInitialValuesData
@@ -17,7 +18,7 @@ namespace Business.DataAccess.DataAccess
             {
                 Manufacturer = Wmi.Text(system, "Manufacturer"),
                 Model = Wmi.Text(system, "Model"),
-                MachineTypeExtension = Wmi.Text(system, "SystemFamily"),
+                MachineTypeExtension = Wmi.Text(system, "SystemFamily").Split(' ')[0],
                 SerialNumber = Wmi.Text(Wmi.Query("SELECT SerialNumber FROM Win32_BIOS").First(), "SerialNumber"),
                 OperatingSystem = Wmi.Text(Wmi.Query("SELECT Caption FROM Win32_OperatingSystem").First(), "Caption")
             };

@@ -6,13 +6,30 @@ using System.Text.RegularExpressions;
 namespace Business.DataAccess.DataAccess
 {
     /// <summary>
-    /// Runs the WQL queries of the data-access classes.
+    /// Runs the WQL queries of the data-access and system-information classes.
     /// </summary>
     internal static class Wmi
     {
         public static List<ManagementBaseObject> Query(string wql, string scope = @"root\CIMV2")
         {
             return new ManagementObjectSearcher(scope, wql).Get().Cast<ManagementBaseObject>().ToList();
+        }
+
+        /// <summary>
+        /// Each instance of a class (which may carry a WHERE clause) as a dictionary of the given
+        /// properties, ending with a DIV entry.
+        /// </summary>
+        public static List<Dictionary<string, string>> Rows(string className, params string[] properties)
+        {
+            return Query("SELECT " + string.Join(", ", properties) + " FROM " + className)
+                .Select(i => properties.Select(p => KeyValuePair.Create(p, List(i, p))).Append(KeyValuePair.Create("DIV", "DIV")).ToDictionary(e => e.Key, e => e.Value))
+                .ToList();
+        }
+
+        /// <summary>Where an installed application lives (Win32_Product.InstallLocation).</summary>
+        public static string InstallLocation(string productName)
+        {
+            return Text(Query("SELECT InstallLocation FROM Win32_Product WHERE Name = '" + productName + "'").First(), "InstallLocation");
         }
 
         public static string Text(ManagementBaseObject instance, string property)

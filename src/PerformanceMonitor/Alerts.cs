@@ -1,0 +1,37 @@
+using System.Diagnostics;
+using System.Globalization;
+
+namespace PerformanceMonitor
+{
+    /// <summary>
+    /// Performance Monitor alerts (data collector sets), made and removed through logman.exe.
+    /// </summary>
+    public class Alerts
+    {
+        /// <summary>An alert on a counter threshold such as \Memory\% Committed Bytes In Use>90, sampled every interval seconds.</summary>
+        public void AddAlert(string name, string counterThreshold, int sampleInterval, bool start)
+        {
+            Logman("create", "alert", name, "-th", counterThreshold, "-si", sampleInterval.ToString(CultureInfo.InvariantCulture), "-f");
+            if (start)
+                Logman("start", name);
+        }
+
+        public void RemoveAlert(string name)
+        {
+            Logman("stop", name);
+            Logman("delete", name);
+        }
+
+        private static void Logman(params string[] args)
+        {
+            var start = new ProcessStartInfo("logman.exe") { UseShellExecute = false, RedirectStandardOutput = true };
+            foreach (string arg in args)
+                start.ArgumentList.Add(arg);
+            using (Process process = Process.Start(start))
+            {
+                process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+            }
+        }
+    }
+}
