@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
 using Business;
 using Entity;
 using Xunit;
@@ -132,10 +131,7 @@ namespace RenvoVel.Tests
             controller.ShowProperties(@"\\SAMPLE\Projects");
 
             Assert.Equal(2, File.ReadAllLines(AppData("ClickData.json")).Length);
-            string log = Path.Combine(Temp, "state", "opened.log");
-            for (int i = 0; i < 50 && !File.Exists(log); i++)
-                Thread.Sleep(100);
-            Assert.Contains(@"rundll32.exe shell32.dll,SHObjectProperties \\SAMPLE\Projects", File.ReadAllText(log));
+            Assert.True(Opened(@"rundll32.exe shell32.dll,SHObjectProperties \\SAMPLE\Projects"));
         }
 
         [Fact]

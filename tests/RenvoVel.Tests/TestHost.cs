@@ -55,6 +55,16 @@ namespace RenvoVel.Tests
             Environment.SetEnvironmentVariable("WMI_REPOSITORY", file);
         }
 
+        /// <summary>Whether a stand-in program records, within five seconds, that it opened this.</summary>
+        protected bool Opened(string text)
+        {
+            string log = Path.Combine(Temp, "state", "opened.log");
+            for (int i = 0; i < 50; i++, System.Threading.Thread.Sleep(100))
+                if (File.Exists(log) && File.ReadAllText(log).Contains(text))
+                    return true;
+            return false;
+        }
+
         protected JsonArray Instances(string className, string ns = "root\\CIMV2")
         {
             return (JsonArray)Repository[ns][className];

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace RenvoVel.Tests
@@ -28,11 +26,7 @@ namespace RenvoVel.Tests
         public void UserAccountPasswordOpensTheUserAccountsDialog()
         {
             Assert.Equal("true", WMIMethodsController.UserAccountPassword().Single()["Run"]);
-
-            string log = Path.Combine(Temp, "state", "opened.log");
-            for (int i = 0; i < 50 && !File.Exists(log); i++)
-                Thread.Sleep(100);
-            Assert.Contains("netplwiz.exe", File.ReadAllText(log));
+            Assert.True(Opened("netplwiz.exe"));
         }
     }
 }
