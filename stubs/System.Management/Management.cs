@@ -50,6 +50,12 @@ namespace System.Management
             return node.FirstOrDefault(p => string.Equals(p.Key, name, StringComparison.OrdinalIgnoreCase)).Value;
         }
 
+        /// <summary>Whether the instance holds each value, compared as WMI compares text.</summary>
+        internal static bool Matches(JsonObject instance, IEnumerable<(string Name, string Value)> conditions)
+        {
+            return conditions.All(c => string.Equals(Text(Find(instance, c.Name)), c.Value, StringComparison.OrdinalIgnoreCase));
+        }
+
         internal static object ToValue(JsonNode node)
         {
             if (node is JsonArray array)
@@ -133,7 +139,7 @@ namespace System.Management
             var keys = Regex.Matches(match.Groups[2].Value, @"(\w+)=('(?:\\.|[^'\\])*'|""(?:\\.|[^""\\])*""|[^,]+)")
                 .Select(k => (Name: k.Groups[1].Value, Value: Repository.Unquote(k.Groups[2].Value))).ToList();
             JsonObject instance = Repository.Instances(Repository.Load(), scope, match.Groups[1].Value).OfType<JsonObject>()
-                .FirstOrDefault(i => keys.All(k => string.Equals(Repository.Text(Repository.Find(i, k.Name)), k.Value, StringComparison.OrdinalIgnoreCase)));
+                .FirstOrDefault(i => Repository.Matches(i, keys));
             if (instance == null)
                 throw new ManagementException("Not found");
             return instance;
@@ -239,7 +245,7 @@ namespace System.Management
             var items = new List<ManagementBaseObject>();
             foreach (JsonObject instance in Repository.Instances(Repository.Load(), scope, className).OfType<JsonObject>())
             {
-                if (!conditions.All(c => string.Equals(Repository.Text(Repository.Find(instance, c.Name)), c.Value, StringComparison.OrdinalIgnoreCase)))
+                if (!Repository.Matches(instance, conditions))
                     continue;
                 JsonObject result = selected.Length == 1 && selected[0] == "*"
                     ? (JsonObject)instance.DeepClone()

@@ -21,11 +21,12 @@ namespace Business.DataAccess.DataAccess
 
         public ConfigurationHistoryInfo Read()
         {
-            List<ConfigurationChangeInfo> history = History(false);
+            List<ConfigurationSnapshotInfo> snapshots = Snapshots(false);
+            List<ConfigurationChangeInfo> history = History(snapshots);
             Func<string, int> count = category => history.Count(e => e.Category == category);
             return new ConfigurationHistoryInfo
             {
-                LastSnapshot = Snapshots().Last().Date,
+                LastSnapshot = snapshots.Last().Date,
                 HardwareChanges = count("Hardware"),
                 SoftwareChanges = count("Software"),
                 StartupChanges = count("Startup"),
@@ -37,13 +38,11 @@ namespace Business.DataAccess.DataAccess
 
         public List<ConfigurationChangeInfo> History(bool forced)
         {
-            List<ConfigurationSnapshotInfo> snapshots = Snapshots();
-            if (forced || snapshots.Count == 0 || snapshots.Last().Date.Date != DateTime.Today)
-            {
-                snapshots.Add(TakeSnapshot());
-                Util.WriteXml(Util.AppDataFile("ConfigurationHistory.xml"), snapshots);
-            }
+            return History(Snapshots(forced));
+        }
 
+        private static List<ConfigurationChangeInfo> History(List<ConfigurationSnapshotInfo> snapshots)
+        {
             var history = new List<ConfigurationChangeInfo>();
             for (int i = 1; i < snapshots.Count; i++)
             {
@@ -61,10 +60,17 @@ namespace Business.DataAccess.DataAccess
             return history.OrderBy(e => e.Date).ToList();
         }
 
-        private static List<ConfigurationSnapshotInfo> Snapshots()
+        /// <summary>The snapshots kept, after taking one when there is none of today yet, or always when forced.</summary>
+        private static List<ConfigurationSnapshotInfo> Snapshots(bool forced)
         {
             string file = Util.AppDataFile("ConfigurationHistory.xml");
-            return File.Exists(file) ? Util.ReadXml<List<ConfigurationSnapshotInfo>>(file) : new List<ConfigurationSnapshotInfo>();
+            List<ConfigurationSnapshotInfo> snapshots = File.Exists(file) ? Util.ReadXml<List<ConfigurationSnapshotInfo>>(file) : new List<ConfigurationSnapshotInfo>();
+            if (forced || snapshots.Count == 0 || snapshots.Last().Date.Date != DateTime.Today)
+            {
+                snapshots.Add(TakeSnapshot());
+                Util.WriteXml(file, snapshots);
+            }
+            return snapshots;
         }
 
         private static ConfigurationSnapshotInfo TakeSnapshot()

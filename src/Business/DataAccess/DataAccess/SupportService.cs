@@ -23,7 +23,7 @@ namespace Business.DataAccess.DataAccess
                 return Util.ReadXml<T>(file);
 
             InitialValuesInfo machine = new InitialValuesData().Read();
-            string url = Util.ReadXml<SettingsInfo>(Util.AppDataFile("Settings.xml")).SupportServiceUrl + resource
+            string url = new SettingsData().Read().SupportServiceUrl + resource
                 + "?serial=" + Uri.EscapeDataString(machine.SerialNumber) + "&machineType=" + Uri.EscapeDataString(new string(machine.Model.Take(4).ToArray()));
             using (var client = new HttpClient())
             using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
