@@ -948,7 +948,21 @@ namespace RenvoVel
         /// </summary>
         public static List<Dictionary<string, string>> GetBatteryData32()
         {
-            return BatteryBusiness.GetBatteryDataIdea();
+            List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+            Dictionary<string, string> properties = new Dictionary<string, string>();
+            try
+            {
+                list = BatteryBusiness.GetBatteryDataIdea();
+                return list;
+            }
+            catch (Exception ex)
+            {
+                // GetBatteryData reads this answer back line by line and keeps the entries that end in DIV.
+                properties.Add(ERRO, (ex.Message + " - " + ex.StackTrace).Replace(Environment.NewLine, " "));
+                properties.Add(DIV, DIV);
+                list.Add(properties);
+                return list;
+            }
         }
 
         private static string RunCmd(params string[] commands)
@@ -981,6 +995,7 @@ namespace RenvoVel
             Dictionary<string, string> properties = new Dictionary<string, string>();
             try
             {
+                list = Antivirus.GetAntivirus();
                 return list;
             }
             catch (Exception ex)

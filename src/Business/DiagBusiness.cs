@@ -89,14 +89,14 @@ namespace Business
         }
 
         /// <summary>
-        /// The alert of the last hardware scan: one when a test failed, else null. Without a scan
-        /// there is nothing to tell, and IsValid is false.
+        /// The alert of the last hardware scan: the DiagnosticPerformance definition when a test
+        /// failed, else null. Without a scan there is nothing to tell, and IsValid is false.
         /// </summary>
         public Alert GetAlert()
         {
             List<DiagnosticTest> results = Data.Results(true);
             valid = results.Count > 0;
-            return results.Any(r => r.Result != "Passed") ? new Alert { Name = "DiagnosticPerformance", Enabled = true, Level = "Critical" } : null;
+            return results.Any(r => r.Result != "Passed") ? RenvoVel.StaticFields.AlertsXML.Find(a => a.Name == "DiagnosticPerformance") : null;
         }
 
         /// <summary>DiagnosticPerformance: the last hardware scan had a failing test.</summary>

@@ -5,7 +5,7 @@ namespace Entity
     /// </summary>
     public class AntiVirus
     {
-        public string Name { get; set; }
+        public string DisplayName { get; set; }
         public bool Enabled { get; set; }
         public bool UpToDate { get; set; }
     }

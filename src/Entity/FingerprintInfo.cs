@@ -8,5 +8,6 @@ namespace Entity
         public bool Present { get; set; }
         public string Name { get; set; }
         public string Status { get; set; }
+        public string DeviceID { get; set; }
     }
 }

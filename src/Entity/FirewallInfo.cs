@@ -5,7 +5,7 @@ namespace Entity
     /// </summary>
     public class FirewallInfo
     {
-        public string Name { get; set; }
+        public string DisplayName { get; set; }
         public bool Enabled { get; set; }
     }
 }

@@ -71,8 +71,9 @@ namespace RenvoVel.Tests
             File.WriteAllText(Path.Combine(Temp, "catalogue.json"), catalogue.ToJsonString());
             Environment.SetEnvironmentVariable("DIAG_CATALOGUE", Path.Combine(Temp, "catalogue.json"));
             DiagController.RunHardwareScan();
+            StaticFields.AlertsXML.Single(a => a.Name == "DiagnosticPerformance").Level = "Warning";
 
-            Assert.Equal("Critical", controller.GetHardwareScanAlertInfo().Level);
+            Assert.Equal("Warning", controller.GetHardwareScanAlertInfo().Level);
             Assert.True(StaticFields.MainAlerts.ContainsKey("DiagnosticPerformance"));
 
             Environment.SetEnvironmentVariable("DIAG_CATALOGUE", null);

@@ -28,6 +28,7 @@ namespace RenvoVel.Tests
             Assert.Equal("Passed", smart.Result);
 
             Assert.Equal(0, controller.RunDiagAfterConnected("memory"));
+            Assert.Equal(smart.Date, controller.GetDiagInfo()[1].Devices[0].Tests[0].Date);
             Assert.Equal(1, controller.RunDiagAfterConnected("memory,storage.disk0"));
             Assert.Equal(2, controller.RunDiagAfterConnected(""));
             Assert.Equal(2, controller.RunDiagAfterConnected("nope"));

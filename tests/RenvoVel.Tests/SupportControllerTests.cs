@@ -74,13 +74,13 @@ namespace RenvoVel.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(AppData("x")));
             File.WriteAllText(AppData("ConfigurationHistory.xml"),
                 "<ArrayOfConfigurationSnapshotInfo><ConfigurationSnapshotInfo><Date>2026-01-01T10:00:00</Date>" +
-                "<Hardware><string>Integrated Camera</string><string>Old Mouse</string></Hardware>" +
+                "<Hardware><string>Integrated Camera</string><string>Integrated Camera</string><string>Old Mouse</string></Hardware>" +
                 "<Service><string>DHCP Client</string></Service></ConfigurationSnapshotInfo></ArrayOfConfigurationSnapshotInfo>");
 
             var summary = controller.GetConfigurationHistoryInfo();
 
-            Assert.Equal(3, summary.HardwareChanges);
-            Assert.Equal(6, summary.SoftwareChanges);
+            Assert.Equal(4, summary.HardwareChanges);
+            Assert.Equal(7, summary.SoftwareChanges);
             Assert.Equal(1, summary.StartupChanges);
             Assert.Equal(1, summary.ServiceChanges);
             Assert.Equal(1, summary.RestorePoints);

@@ -15,17 +15,18 @@ namespace RenvoVel.Tests
         }
 
         [Theory]
-        [InlineData("GetSystemInfoAntivirus", "Name", "Windows Defender")]
-        [InlineData("GetSystemInfoFirewall", "Enabled", "True")]
+        [InlineData("GetSystemInfoAntivirus", "DisplayName", "Windows Defender")]
+        [InlineData("GetAntivirusesData", "DisplayName", "Windows Defender")]
+        [InlineData("GetSystemInfoFirewall", "DisplayName", "Sample Firewall")]
         [InlineData("GetSystemInfoCdRomDrive", "Drive", "E:")]
-        [InlineData("GetSystemInfoMonitor", "ScreenWidth", "1920")]
+        [InlineData("GetSystemInfoMonitor", "Manufacturer", "(Standard monitor types)")]
         [InlineData("GetSystemInfoHardDrive", "Size", "476.94")]
-        [InlineData("GetSystemInfoInstalledPrograms", "Name", "Recovery Media Creator")]
+        [InlineData("GetSystemInfoInstalledPrograms", "DisplayName", "Recovery Media Creator")]
         [InlineData("GetSystemInfoKeyboard", "Description", "Standard PS/2 Keyboard")]
         [InlineData("GetSystemInfoInputDevices", "Description", "Standard PS/2 Keyboard")]
         [InlineData("GetSystemInfoInputDevices32", "Description", "Standard PS/2 Keyboard")]
         [InlineData("GetSystemInfoMemory", "BankLabel", "BANK 0")]
-        [InlineData("GetSystemInfoMotherboard", "Product", "20XWCTO1WW")]
+        [InlineData("GetSystemInfoMotherboard", "Caption", "Base Board")]
         [InlineData("GetSystemInfoMouse", "Description", "HID-compliant mouse")]
         [InlineData("GetSystemInfoNetworkCard", "MACAddress", "A4:C3:F0:00:00:01")]
         [InlineData("GetSystemInfoProcessors", "NumberOfCores", "4")]
@@ -34,7 +35,7 @@ namespace RenvoVel.Tests
         [InlineData("GetSystemInfoVideoCard", "Description", "Intel(R) Iris(R) Xe Graphics")]
         [InlineData("GetSystemInfoWebBrowsers", "Name", "Google Chrome")]
         [InlineData("GetSystemInfoPrinters", "Caption", "OfficePrinter")]
-        [InlineData("GetSystemInfoFingerPrint", "Name", "Synaptics WBDI")]
+        [InlineData("GetSystemInfoFingerPrint", "DeviceID", @"USB\VID_06CB&PID_00BD\5A1B2C3D4E5F")]
         [InlineData("GetSystemInfoBattery", "Health", "82")]
         [InlineData("GetSystemInfoOperatingSystem", "BuildNumber", "22631")]
         [InlineData("Win32_BIOS", "SerialNumber", "PF2SAMPLE")]
@@ -56,7 +57,7 @@ namespace RenvoVel.Tests
         }
 
         [Fact]
-        public void IdeaPadBatteryIsReadInProcessAndMissingClassGivesErro()
+        public void IdeaPadBatteryIsReadInProcessAndMissingClassGivesErroOnEitherPath()
         {
             Set("Win32_ComputerSystem", "SystemFamily", "IdeaPad 5");
             Set("Win32_Battery", "FullChargeCapacity", 52000);
@@ -66,6 +67,11 @@ namespace RenvoVel.Tests
             SaveRepository();
             Assert.Throws<System.Management.ManagementException>(() => WMIController.GetCPUs());
             Assert.StartsWith("Invalid class", First("GetSystemInfoProcessors", "ERRO"));
+
+            Set("Win32_ComputerSystem", "SystemFamily", "ThinkPad T14 Gen 2");
+            Repository["root\\CIMV2"].AsObject().Remove("Win32_Battery");
+            SaveRepository();
+            Assert.StartsWith("Value cannot be null", First("GetBatteryData", "ERRO"));
         }
 
         [Fact]
@@ -171,6 +177,9 @@ namespace RenvoVel.Tests
             foreach (string opened in new[] { "mmc.exe devmgmt.msc", "taskmgr.exe", "okr.exe", "rnr_simple.exe", "explorer.exe " + Temp, "explorer.exe /srv" })
                 Assert.True(Opened(opened), opened);
             Assert.Contains("Status: Running", File.ReadAllText(Path.Combine(Temp, "state", "logman", "LORRILIA Memory")));
+
+            Environment.SetEnvironmentVariable("STUBS_STATE", Path.Combine(Temp, "windows"));
+            Assert.StartsWith("logman.exe: ", First("CreateAlertMemory", "ERRO"));
         }
 
         [Fact]

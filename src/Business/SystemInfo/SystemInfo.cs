@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Business.DataAccess.DataAccess;
 using RenvoVel;
 
@@ -24,12 +25,12 @@ namespace Business.SystemInfo
 
     public static class Display
     {
-        public static List<Dictionary<string, string>> GetDisplay() { return Wmi.Rows("Win32_DesktopMonitor", "Name", "MonitorManufacturer", "ScreenWidth", "ScreenHeight"); }
+        public static List<Dictionary<string, string>> GetDisplay() { return Wmi.Rows("Win32_DesktopMonitor", "Name", "MonitorManufacturer", "Manufacturer=MonitorManufacturer", "ScreenWidth", "ScreenHeight"); }
     }
 
     public static class InstalledPrograms
     {
-        public static List<Dictionary<string, string>> GetInstalledPrograms() { return Wmi.Rows("Win32_Product", "Name", "Version", "Vendor", "InstallDate"); }
+        public static List<Dictionary<string, string>> GetInstalledPrograms() { return Wmi.Rows("Win32_Product", "Name", "DisplayName=Name", "Version", "Vendor", "InstallDate"); }
     }
 
     public static class Keyboard
@@ -50,7 +51,7 @@ namespace Business.SystemInfo
 
     public static class Motherboard
     {
-        public static List<Dictionary<string, string>> GetMotherboard() { return Wmi.Rows("Win32_BaseBoard", "Manufacturer", "Product", "SerialNumber", "Version"); }
+        public static List<Dictionary<string, string>> GetMotherboard() { return Wmi.Rows("Win32_BaseBoard", "Caption", "Manufacturer", "Product", "SerialNumber", "Version"); }
     }
 
     public static class Mouse
@@ -86,9 +87,10 @@ namespace Business.SystemInfo
     /// <summary>The installed programs that are web browsers.</summary>
     public static class WebBrowsers
     {
-        private static readonly string[] Browsers = { "Chrome", "Firefox", "Edge", "Opera", "Brave", "Internet Explorer" };
+        /// <summary>A browser's name, then at most its channel, version and platform, e.g. "Mozilla Firefox 121.0 (x64 en-US)".</summary>
+        private static readonly Regex Browser = new Regex(@"^(Google Chrome|Mozilla Firefox|Microsoft Edge|Opera|Brave|Internet Explorer)( Stable| \d[\d.]*| \(.*\))*$");
 
-        public static List<Dictionary<string, string>> GetWebBrowsers() { return InstalledPrograms.GetInstalledPrograms().Where(p => Browsers.Any(b => p["Name"].Contains(b))).ToList(); }
+        public static List<Dictionary<string, string>> GetWebBrowsers() { return InstalledPrograms.GetInstalledPrograms().Where(p => Browser.IsMatch(p["Name"])).ToList(); }
     }
 
     public static class Printers

@@ -49,8 +49,8 @@ namespace Business.DataAccess.DataAccess
                 foreach (string category in Categories)
                 {
                     List<string> before = Items(snapshots[i - 1], category), after = Items(snapshots[i], category);
-                    history.AddRange(after.Except(before).Select(name => Entry(snapshots[i].Date, category, name, "Added")));
-                    history.AddRange(before.Except(after).Select(name => Entry(snapshots[i].Date, category, name, "Removed")));
+                    history.AddRange(Except(after, before).Select(name => Entry(snapshots[i].Date, category, name, "Added")));
+                    history.AddRange(Except(before, after).Select(name => Entry(snapshots[i].Date, category, name, "Removed")));
                 }
             }
             history.AddRange(Wmi.Query("SELECT Description, CreationTime, RestorePointType FROM SystemRestore", @"root\default")
@@ -88,6 +88,13 @@ namespace Business.DataAccess.DataAccess
         private static List<string> Items(ConfigurationSnapshotInfo snapshot, string category)
         {
             return category == "Hardware" ? snapshot.Hardware : category == "Software" ? snapshot.Software : category == "Startup" ? snapshot.Startup : snapshot.Service;
+        }
+
+        /// <summary>The items that the other list lacks, each instance of a repeated name counted.</summary>
+        private static List<string> Except(List<string> items, List<string> others)
+        {
+            var unmatched = others.ToList();
+            return items.Where(item => !unmatched.Remove(item)).ToList();
         }
 
         private static ConfigurationChangeInfo Entry(DateTime date, string category, string name, string change)

@@ -12,7 +12,8 @@ namespace Business.DataAccess.DataAccess
 {
     /// <summary>
     /// Talks to the diagnostics engine, the program LORRILIAServiceDiag beside this one. Its runs
-    /// write their results to HardwareScan.json (the hardware scan) or DiagResults.json in app data.
+    /// write their results to HardwareScan.json (the hardware scan) or DiagResults.json in app data;
+    /// DiagResults.json.earlier keeps the results of the runs before.
     /// </summary>
     public class DiagData : IDiagData
     {
@@ -30,7 +31,7 @@ namespace Business.DataAccess.DataAccess
                     throw new IOException("The diagnostics engine gave no catalogue");
                 modules = JsonConvert.DeserializeAnonymousType(catalogue, new { modules = new List<DiagnosticModule>() }).modules;
             }
-            var latest = Results(true).Concat(Results(false)).GroupBy(r => r.Token).ToDictionary(g => g.Key, g => g.OrderBy(r => r.Date).Last());
+            var latest = Latest(Results(true).Concat(Results(false))).ToDictionary(r => r.Token);
             foreach (DiagnosticModule module in modules)
             {
                 foreach (DiagnosticDevice device in module.Devices)
@@ -47,15 +48,30 @@ namespace Business.DataAccess.DataAccess
             return modules;
         }
 
+        /// <summary>
+        /// The engine rewrites the results file of a run: before a run other than the hardware
+        /// scan, the latest result of each test so far is kept in DiagResults.json.earlier.
+        /// </summary>
         public Process Run(bool hardwareScan, string tokens)
         {
+            if (!hardwareScan)
+                File.WriteAllText(ResultsFile(false) + ".earlier", JsonConvert.SerializeObject(Latest(Results(false))));
             return Start("run", ResultsFile(hardwareScan), tokens ?? string.Empty);
         }
 
         public List<DiagnosticTest> Results(bool hardwareScan)
         {
-            string file = ResultsFile(hardwareScan);
+            return hardwareScan ? ReadResults(ResultsFile(true)) : ReadResults(ResultsFile(false) + ".earlier").Concat(ReadResults(ResultsFile(false))).ToList();
+        }
+
+        private static List<DiagnosticTest> ReadResults(string file)
+        {
             return File.Exists(file) ? JsonConvert.DeserializeObject<List<DiagnosticTest>>(File.ReadAllText(file)) : new List<DiagnosticTest>();
+        }
+
+        private static IEnumerable<DiagnosticTest> Latest(IEnumerable<DiagnosticTest> results)
+        {
+            return results.GroupBy(r => r.Token).Select(g => g.OrderBy(r => r.Date).Last());
         }
 
         private static string ResultsFile(bool hardwareScan)

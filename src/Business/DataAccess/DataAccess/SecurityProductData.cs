@@ -21,12 +21,12 @@ namespace Business.DataAccess.DataAccess
 
         List<FirewallInfo> IData<List<FirewallInfo>>.Read()
         {
-            return Products("FirewallProduct").Select(p => new FirewallInfo { Name = p.Name, Enabled = p.Enabled }).ToList();
+            return Products("FirewallProduct").Select(p => new FirewallInfo { DisplayName = p.Name, Enabled = p.Enabled }).ToList();
         }
 
         List<AntiVirus> IData<List<AntiVirus>>.Read()
         {
-            return Products("AntiVirusProduct").Select(p => new AntiVirus { Name = p.Name, Enabled = p.Enabled, UpToDate = p.UpToDate }).ToList();
+            return Products("AntiVirusProduct").Select(p => new AntiVirus { DisplayName = p.Name, Enabled = p.Enabled, UpToDate = p.UpToDate }).ToList();
         }
     }
 }

@@ -17,12 +17,14 @@ namespace Business.DataAccess.DataAccess
 
         /// <summary>
         /// Each instance of a class (which may carry a WHERE clause) as a dictionary of the given
-        /// properties, ending with a DIV entry.
+        /// properties, ending with a DIV entry. "Key=Property" answers a property under the key that
+        /// the pages read as well.
         /// </summary>
         public static List<Dictionary<string, string>> Rows(string className, params string[] properties)
         {
-            return Query("SELECT " + string.Join(", ", properties) + " FROM " + className)
-                .Select(i => properties.Select(p => KeyValuePair.Create(p, List(i, p))).Append(KeyValuePair.Create("DIV", "DIV")).ToDictionary(e => e.Key, e => e.Value))
+            var columns = properties.Select(p => p.Split('=')).ToList();
+            return Query("SELECT " + string.Join(", ", columns.Select(c => c[^1]).Distinct()) + " FROM " + className)
+                .Select(i => columns.Select(c => KeyValuePair.Create(c[0], List(i, c[^1]))).Append(KeyValuePair.Create("DIV", "DIV")).ToDictionary(e => e.Key, e => e.Value))
                 .ToList();
         }
 
