@@ -613,8 +613,9 @@ namespace RenvoVel
             Dictionary<string, string> properties = new Dictionary<string, string>();
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT SerialNumber, SMBIOSBIOSVersion FROM Win32_BIOS");
-                foreach (var result in searcher.Get())
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT SerialNumber, SMBIOSBIOSVersion FROM Win32_BIOS");
+                using ManagementObjectCollection results = searcher.Get();
+                foreach (var result in results)
                 {
                     properties.Add(SERIAL_NUMBER, Util.GetValue(result[SERIAL_NUMBER])); 
                     properties.Add(SMBIOS_BIOS_VERSION, Util.GetValue(result[SMBIOS_BIOS_VERSION])); 
@@ -723,7 +724,7 @@ namespace RenvoVel
             }
         }
 
-        public static void CreateSimpleTapXML()
+        public static List<Dictionary<string, string>> CreateSimpleTapXML()
         {
             List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
             Dictionary<string, string> properties = new Dictionary<string, string>();
@@ -734,7 +735,9 @@ namespace RenvoVel
             catch (Exception ex)
             {
                 properties.Add(ERRO, ex.Message + " - " + ex.StackTrace);
+                list.Add(properties);
             }
+            return list;
         }
 
         public static List<Dictionary<string, string>> FocusWindow(string NameWindow)
@@ -772,8 +775,9 @@ namespace RenvoVel
             Dictionary<string, string> properties = new Dictionary<string, string>();
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT BankLabel, Capacity, Manufacturer, MemoryType, Speed FROM Win32_PhysicalMemory");
-                foreach (var result in searcher.Get())
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT BankLabel, Capacity, Manufacturer, MemoryType, Speed FROM Win32_PhysicalMemory");
+                using ManagementObjectCollection results = searcher.Get();
+                foreach (var result in results)
                 {
                     properties.Add("BankLabel", Util.GetValue(result["BankLabel"]));
                     properties.Add("Capacity", Util.GetValue(result["Capacity"]));
@@ -809,8 +813,9 @@ namespace RenvoVel
             Dictionary<string, string> properties = new Dictionary<string, string>();
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT MaxCapacity, MemoryDevices FROM Win32_PhysicalMemoryArray");
-                foreach (var result in searcher.Get())
+                using ManagementObjectSearcher searcher = new ManagementObjectSearcher(WMI_ROOT_PATH, "SELECT MaxCapacity, MemoryDevices FROM Win32_PhysicalMemoryArray");
+                using ManagementObjectCollection results = searcher.Get();
+                foreach (var result in results)
                 {
                     properties.Add("MaxCapacity", Util.GetValue(result["MaxCapacity"]));
                     properties.Add("MemoryDevices", Util.GetValue(result["MemoryDevices"]));

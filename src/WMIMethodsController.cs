@@ -42,12 +42,11 @@ namespace RenvoVel
                     if (deviceID != string.Empty)
                     {
                         // Analysis returns a one-element list; if it failed, that element has only
-                        // "ERRO", and the indexer below then throws KeyNotFoundException, caught
-                        // by the general handler.
+                        // "ERRO", and the volume is left out.
                         var analyzeRes = DefragAnalyzer(deviceID)[0];
 
                         // Only volumes whose analysis reports exactly "False" are kept.
-                        if (analyzeRes["DefragRecommended"] == "False")
+                        if (analyzeRes.TryGetValue("DefragRecommended", out string defragRecommended) && defragRecommended == "False")
                         {
                             listObjectsOriginal.Add(objectsOriginal);
                         }

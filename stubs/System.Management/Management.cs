@@ -195,7 +195,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>
+    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>, IDisposable
     {
         private readonly List<ManagementBaseObject> items;
 
@@ -213,9 +213,14 @@ namespace System.Management
         {
             return GetEnumerator();
         }
+
+        /// <summary>The stand-in holds no WMI resources, so there is nothing to release.</summary>
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string scope;
         private readonly string query;
@@ -254,6 +259,10 @@ namespace System.Management
                 items.Add(new ManagementObject(scope, className, result));
             }
             return new ManagementObjectCollection(items);
+        }
+
+        public void Dispose()
+        {
         }
     }
 

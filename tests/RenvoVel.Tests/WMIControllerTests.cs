@@ -118,8 +118,12 @@ namespace RenvoVel.Tests
             WMIController.TestStatus();
             Assert.Equal("Critical", new Business.StatusBusiness().GetStatusValue("warrantyScreen").Status);
 
-            WMIController.CreateSimpleTapXML();
+            Assert.Empty(WMIController.CreateSimpleTapXML());
             Assert.Equal("Normal", new Business.StatusBusiness().GetStatusValue("warrantyScreen").Status);
+
+            File.Delete(AppData("Status.xml"));
+            Directory.CreateDirectory(AppData("Status.xml"));
+            Assert.True(WMIController.CreateSimpleTapXML().Single().ContainsKey("ERRO"));
         }
 
         [Fact]
@@ -171,10 +175,17 @@ namespace RenvoVel.Tests
             Assert.Equal("true", First("RunOKR", "RunOKR"));
             WMIController.RunRnr();
             WMIController.OpenFolder(Temp);
+            // With no explorer.exe on PATH, OpenFolder falls back to "cmd.exe /c explorer.exe <folder>".
+            string path = Environment.GetEnvironmentVariable("PATH"), bin = Directory.CreateDirectory(Path.Combine(Temp, "bin")).FullName;
+            File.WriteAllText(Path.Combine(bin, "cmd.exe"), "#!/bin/sh\nPATH=" + path + " exec cmd.exe \"$@\"\n");
+            File.SetUnixFileMode(Path.Combine(bin, "cmd.exe"), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+            Environment.SetEnvironmentVariable("PATH", bin);
+            WMIController.OpenFolder("/fallback");
+            Environment.SetEnvironmentVariable("PATH", path);
             WMIController.ExecuteCMD("cmd.exe:::/c:::explorer.exe:::/srv");
             WMIController.KillWindiagProcesses();
 
-            foreach (string opened in new[] { "mmc.exe devmgmt.msc", "taskmgr.exe", "okr.exe", "rnr_simple.exe", "explorer.exe " + Temp, "explorer.exe /srv" })
+            foreach (string opened in new[] { "mmc.exe devmgmt.msc", "taskmgr.exe", "okr.exe", "rnr_simple.exe", "explorer.exe " + Temp, "explorer.exe /srv", "explorer.exe /fallback" })
                 Assert.True(Opened(opened), opened);
             Assert.Contains("Status: Running", File.ReadAllText(Path.Combine(Temp, "state", "logman", "LORRILIA Memory")));
 

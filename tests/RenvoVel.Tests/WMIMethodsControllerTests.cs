@@ -8,6 +8,10 @@ namespace RenvoVel.Tests
         [Fact]
         public void DefragAnalyzeVolumesKeepsNonSystemVolumesThatNeedNoDefrag()
         {
+            // A volume that is not ready: its analysis fails, and the volumes after it still count.
+            Instances("Win32_Volume").Insert(0, System.Text.Json.Nodes.JsonNode.Parse(@"{""Caption"": ""E:\\"", ""DeviceID"": ""\\\\?\\Volume{e}\\"", ""SystemVolume"": false}"));
+            SaveRepository();
+
             var volumes = WMIMethodsController.DefragAnalyzeVolumes();
 
             Assert.Equal("C:\\", volumes.Single()["Caption"]);
