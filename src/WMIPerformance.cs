@@ -9,34 +9,34 @@ namespace RenvoVel {
         /// Recupera a quantidade de memória disponível em Megabytes
         /// </summary>
         public static Dictionary<string, string> GetPerfFormattedData_PerfOS_Memory() {
-            Dictionary<string, string> dicoResult = new Dictionary<string, string>();
+            Dictionary<string, string> result = new Dictionary<string, string>();
 
             try {
                 #region Busca
-                ObjectQuery objoQuery = new ObjectQuery(
+                ObjectQuery query = new ObjectQuery(
                     @"SELECT AvailableMBytes FROM Win32_PerfFormattedData_PerfOS_Memory"
                 );
-                ManagementObjectSearcher manaobSearch = new ManagementObjectSearcher("root\\CIMV2", objoQuery.QueryString);
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", query.QueryString);
                 #endregion
 
-                foreach (ManagementObject manaoobObject in manaobSearch.Get()) {
+                foreach (ManagementObject managementObject in searcher.Get()) {
                     // Add throws if the query returns more than one row, since the key is fixed;
                     // that throw lands in the catch below and adds "ERRO" to the same dictionary.
-                    dicoResult.Add("AvailableMBytes", RenvoVel.Util.GetValue(manaoobObject["AvailableMBytes"]));
+                    result.Add("AvailableMBytes", RenvoVel.Util.GetValue(managementObject["AvailableMBytes"]));
                 }
 
-                return dicoResult;
+                return result;
 
             } catch (ManagementException ex) {
                 ErrorHandler.getInstance().handle(ex);
                 // Errors come back as data under the "ERRO" key instead of propagating, so callers
                 // must check for that key.
-                dicoResult.Add("ERRO", ex.Message + " - " + ex.StackTrace);
-                return dicoResult;
+                result.Add("ERRO", ex.Message + " - " + ex.StackTrace);
+                return result;
             } catch (Exception ex) {
                 ErrorHandler.getInstance().handle(ex);
-                dicoResult.Add("ERRO", ex.Message + " - " + ex.StackTrace);
-                return dicoResult;
+                result.Add("ERRO", ex.Message + " - " + ex.StackTrace);
+                return result;
             }
         }
 
@@ -44,49 +44,49 @@ namespace RenvoVel {
         /// Recupera os dados de Processor
         /// </summary>
         public static List<Dictionary<string, string>> GetPerfFormattedData_PerfOS_Processor() {
-            var llsResult = new List<Dictionary<string, string>>();
-            var ldicResult = new Dictionary<string, string>();
+            var list = new List<Dictionary<string, string>>();
+            var properties = new Dictionary<string, string>();
 
             try {
                 #region Busca
-                ObjectQuery objoQuery = new ObjectQuery(
+                ObjectQuery query = new ObjectQuery(
                     @"SELECT Name, PercentProcessorTime FROM Win32_PerfFormattedData_PerfOS_Processor"
                 );
-                ManagementObjectSearcher manaobSearch = new ManagementObjectSearcher("root\\CIMV2", objoQuery.QueryString);
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", query.QueryString);
                 #endregion
 
-                foreach (ManagementObject manaoobObject in manaobSearch.Get()) {
-                    ldicResult.Add("Name", RenvoVel.Util.GetValue(manaoobObject["Name"]));
-                    ldicResult.Add("PercentProcessorTime", RenvoVel.Util.GetValue(manaoobObject["PercentProcessorTime"]));
+                foreach (ManagementObject managementObject in searcher.Get()) {
+                    properties.Add("Name", RenvoVel.Util.GetValue(managementObject["Name"]));
+                    properties.Add("PercentProcessorTime", RenvoVel.Util.GetValue(managementObject["PercentProcessorTime"]));
                     // Each row ends with a "DIV" entry, presumably as a marker between processors
                     // for the consumer.
-                    ldicResult.Add("DIV", "DIV");
+                    properties.Add("DIV", "DIV");
 
-                    llsResult.Add(ldicResult);
+                    list.Add(properties);
 
                     // A fresh dictionary per row keeps each processor's Name and
                     // PercentProcessorTime separate; reusing one would make the next Add throw on
                     // the duplicate "Name" key.
-                    ldicResult = new Dictionary<string, string>();
+                    properties = new Dictionary<string, string>();
                 }
 
             } catch (ManagementException ex) {
                 ErrorHandler.getInstance().handle(ex);
                 // On failure the "ERRO" entry goes into the dictionary still being filled, so rows
                 // already added stay ahead of it in the list.
-                ldicResult.Add("ERRO", ex.Message + " - " + ex.StackTrace);
-                llsResult.Add(ldicResult);
+                properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
+                list.Add(properties);
             } catch (Exception ex) {
                 ErrorHandler.getInstance().handle(ex);
-                ldicResult.Add("ERRO", ex.Message + " - " + ex.StackTrace);
-                llsResult.Add(ldicResult);
+                properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
+                list.Add(properties);
             }
 
-            return llsResult;
+            return list;
         }
 
 
-        private static string RunCmd2() {
+        private static string RunAlertsBattery32() {
             string output = string.Empty;
 
             var processStartInfo = new ProcessStartInfo("LorriliaService32.exe");
