@@ -21,8 +21,8 @@ namespace RenvoVel {
         /// </summary>
         [LogAspect()]
         public List<PasswordInfo> GetPasswordInfo() {
-            PasswordBusiness objoBusiness = new PasswordBusiness();
-            List<PasswordInfo> password = objoBusiness.GetInformation();
+            PasswordBusiness passwordBusiness = new PasswordBusiness();
+            List<PasswordInfo> password = passwordBusiness.GetInformation();
             return password;
         }
 
@@ -60,12 +60,8 @@ namespace RenvoVel {
         /// </summary>
         [LogAspect()]
         public FingerprintInfo GetFingerprintInfo() {
-            // Stays null only if GetInformation returns null; the value is passed through
-            // unchanged.
-            FingerprintInfo fpInfo = null;
-
             var objBusiness = new FingerPrintBusiness();
-            fpInfo = objBusiness.GetInformation();
+            FingerprintInfo fpInfo = objBusiness.GetInformation();
 
             return fpInfo;
         }
@@ -75,10 +71,8 @@ namespace RenvoVel {
         /// </summary>
         [LogAspect()]
         public static List<AntiVirus> GetAntivirusesInfo() {
-            List<AntiVirus> antiviruses = new List<AntiVirus>();
-
             AntiVirusBusiness antiVirusBusiness = new AntiVirusBusiness();
-            antiviruses = antiVirusBusiness.GetInformation();
+            List<AntiVirus> antiviruses = antiVirusBusiness.GetInformation();
 
             // Same rule as the firewall check: an invalid read clears "VirusProtectionPerformance"
             // rather than keeping the previous alert.

@@ -111,9 +111,9 @@ namespace RenvoVel
         [LogAspect]
         public void RetrieveBatteryValueFromService32Bits(string output)
         {
-            string bateryOutputJson = Util.ConvertFromBase64(output);
+            string batteryOutputJson = Util.ConvertFromBase64(output);
 
-            List<BatteryInfo> batteryInfo = (List<BatteryInfo>)JsonConvert.DeserializeObject(bateryOutputJson, typeof(List<BatteryInfo>));
+            List<BatteryInfo> batteryInfo = JsonConvert.DeserializeObject<List<BatteryInfo>>(batteryOutputJson);
 
             BatteryBusiness business = new BatteryBusiness();
             StaticFields.UpdateAlert(business.GetMainAlert(StaticFields.AlertsXML, batteryInfo), "BatteryPerformance");
@@ -155,9 +155,9 @@ namespace RenvoVel
                 Logger.getInstance().info("Check if first time");
                 common.checkIfFirstTime();
             }
-            catch (Exception exRi)
+            catch (Exception ex)
             {
-                ErrorHandler.getInstance().handle(exRi);
+                ErrorHandler.getInstance().handle(ex);
             }
             InitialValuesInfo tmp = null;
             try
@@ -167,9 +167,9 @@ namespace RenvoVel
                 tmp = StaticFields.InitialValues;
                 tmp.ListAlertsXML = StaticFields.AlertsXML;
             }
-            catch (Exception exRdf)
+            catch (Exception ex)
             {
-                ErrorHandler.getInstance().handle(exRdf);
+                ErrorHandler.getInstance().handle(ex);
             }
             common.RemoveDisabledAlertsFromXml();
             return tmp;
@@ -193,15 +193,15 @@ namespace RenvoVel
                     new Actions().checkIfAppDataFilesExist();
                     business.UpdateDisabledAlerts(largeEnterprise);
                     long mask = 1L << 28;
-                    if ((largeEnterprise.customFlags & (mask)) == mask)
+                    if ((largeEnterprise.customFlags & mask) == mask)
                     {
-                        largeEnterprise.customFlags = largeEnterprise.customFlags ^ (1L << 28);
+                        largeEnterprise.customFlags = largeEnterprise.customFlags ^ mask;
                     }
                 }
             }
-            catch (Exception exUi)
+            catch (Exception ex)
             {
-                ErrorHandler.getInstance().handle(exUi);
+                ErrorHandler.getInstance().handle(ex);
             }
 
             return largeEnterprise;
