@@ -15,11 +15,6 @@ namespace RenvoVel
     /// </summary>
     public static class Util
     {
-        /// <summary>The ErrorHandler as WMIController names it, Util.ErrorHandler.</summary>
-        public class ErrorHandler : RenvoVel.ErrorHandler
-        {
-        }
-
         /// <summary>
         /// The program's own files: the folder LORRILIA under the user's application data.
         /// </summary>

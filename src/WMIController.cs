@@ -117,7 +117,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -139,7 +139,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -153,10 +153,9 @@ namespace RenvoVel
         public static List<Dictionary<string, string>> GetSystemInfoHardDrive()
         {
             List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
-            List<Entity.StorageDeviceInfo> dbList = new List<Entity.StorageDeviceInfo>();            
             try
             {
-                dbList = ((Business.Business<List<Entity.StorageDeviceInfo>, Business.DataAccess.Interfaces.IStorageDeviceData>)new StorageDeviceBusiness()).GetInformation();
+                List<Entity.StorageDeviceInfo> dbList = new StorageDeviceBusiness().GetInformation();
 
                 list = GetPropertiesByStorageDeviceInfo(dbList);	
                 return list;
@@ -178,7 +177,7 @@ namespace RenvoVel
         private static List<Dictionary<string, string>> GetPropertiesByStorageDeviceInfo(List<Entity.StorageDeviceInfo> list)
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
-            List<Dictionary<string, string>> Returnlist = new List<Dictionary<string, string>>();
+            List<Dictionary<string, string>> returnList = new List<Dictionary<string, string>>();
             
             foreach (var pd in list)
             {
@@ -192,7 +191,7 @@ namespace RenvoVel
                 dic.Add("FirmwareRevision", pd.FirmwareRevision);
                 dic.Add("Size", Util.ConvertBytesToGigabytes(pd.Size));
 
-                Returnlist.Add(dic);
+                returnList.Add(dic);
 
 
                 foreach (var ld in pd.LogicalDisks)
@@ -208,10 +207,10 @@ namespace RenvoVel
                     dic.Add("FirstDisk", "OK");
                     dic.Add("DIV", "DIV");
 
-                    Returnlist.Add(dic);
+                    returnList.Add(dic);
                 }
             }
-            return Returnlist;
+            return returnList;
         }
 
 
@@ -269,7 +268,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -288,7 +287,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -307,7 +306,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -330,7 +329,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -352,7 +351,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -374,7 +373,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -418,7 +417,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -440,7 +439,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -462,7 +461,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -484,7 +483,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -529,7 +528,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -551,7 +550,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -591,7 +590,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add("ERRO", ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -626,14 +625,14 @@ namespace RenvoVel
             }
             catch(ManagementException mex)
             {
-                Util.ErrorHandler.getInstance().handle(mex);
+                ErrorHandler.getInstance().handle(mex);
                 properties.Add(ERRO, mex.Message + " - " + mex.StackTrace);
                 list.Add(properties);
                 return list;
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add(ERRO, ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -649,9 +648,7 @@ namespace RenvoVel
 
             sb.SetStatusValue(statusInfoBefore);
 
-            StatusInfo statusInfoAfter = new StatusInfo();
-
-            statusInfoAfter = sb.GetStatusValue("warrantyScreen");      
+            StatusInfo statusInfoAfter = sb.GetStatusValue("warrantyScreen");      
         }   
 
         /// <summary>
@@ -682,7 +679,7 @@ namespace RenvoVel
         {
             ScheduleFrequency freq = (ScheduleFrequency)Convert.ToInt32(frequency);
             String path = Business.SoftwareUpdateBusiness.PathTVSU();
-            if (freq >= 0 && freq <= (ScheduleFrequency)3)
+            if (freq >= ScheduleFrequency.None && freq <= ScheduleFrequency.Montly)
             {
                 TaskSchdlr.Task.CreateTVSUSchedule(freq, startDateTime, path);
             }
@@ -783,7 +780,7 @@ namespace RenvoVel
                     properties.Add("Capacity", Util.GetValue(result["Capacity"]));
                     properties.Add("Manufacturer", Util.GetValue(result["Manufacturer"]));
                     properties.Add("MemoryType", Util.GetValue(result["MemoryType"]));
-                    properties.Add("Speed", Util.GetValue(Util.GetValue(result["Speed"])));
+                    properties.Add("Speed", Util.GetValue(result["Speed"]));
                     properties.Add(DIV, DIV);
 
                     list.Add(properties);
@@ -793,14 +790,14 @@ namespace RenvoVel
             }
             catch (ManagementException mex)
             {
-                Util.ErrorHandler.getInstance().handle(mex);
+                ErrorHandler.getInstance().handle(mex);
                 properties.Add(ERRO, mex.Message + " - " + mex.StackTrace);
                 list.Add(properties);
                 return list;
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add(ERRO, ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -828,14 +825,14 @@ namespace RenvoVel
             }
             catch (ManagementException mex)
             {
-                Util.ErrorHandler.getInstance().handle(mex);
+                ErrorHandler.getInstance().handle(mex);
                 properties.Add(ERRO, mex.Message + " - " + mex.StackTrace);
                 list.Add(properties);
                 return list;
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add(ERRO, ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -866,10 +863,9 @@ namespace RenvoVel
         {
             List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
             Dictionary<string, string> properties = new Dictionary<string, string>();
-            List<Dictionary<string, string>> listMtm = new List<Dictionary<string, string>>();
             try
             {
-                listMtm = InitialValuesBusiness.InitValues();
+                List<Dictionary<string, string>> listMtm = InitialValuesBusiness.InitValues();
                 if (listMtm[0][WMIController.MACHINE_TYPE_EXTENSION] != IDEAPAD) { properties = Business.SoftwareUpdateBusiness.GetTVSUInformation(); }
 
                 list.Add(properties);
@@ -907,19 +903,16 @@ namespace RenvoVel
 		}
 		else{                
 
-                    string data = "";
-                    data = Util.RunCmd32("WMI WMIController ", "GetBatteryData32");
+                    string data = Util.RunCmd32("WMI WMIController ", "GetBatteryData32");
                     char[] sep1 = { '\n', '\r' };
                     char[] sep2 = { ':' };
                     String[] txtSplit = data.Split(sep1);
                     String[] txtSplit2;
 
-                    bool flag = false;
-                       
-                    flag = true;
+                    bool flag = true;
                     for (int i = 0; i < txtSplit.Length; i++)
                     {
-                        txtSplit2 = txtSplit[i].ToString().Split(sep2, 2);
+                        txtSplit2 = txtSplit[i].Split(sep2, 2);
            
                         if (txtSplit2[0] == DIV) {
                             properties.Add(DIV, DIV);
@@ -979,10 +972,10 @@ namespace RenvoVel
             info.RedirectStandardOutput = true;
             info.CreateNoWindow = true;
             
-            using (Process processor = Process.Start(info))
+            using (Process process = Process.Start(info))
             {
-                StreamWriter writer = processor.StandardInput;
-                StreamReader reader = processor.StandardOutput;
+                StreamWriter writer = process.StandardInput;
+                StreamReader reader = process.StandardOutput;
                 foreach (string cmd in commands)
                     writer.WriteLine(cmd);
 
@@ -1042,7 +1035,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add(WMIController.ERRO, ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -1062,7 +1055,7 @@ namespace RenvoVel
             }
             catch (Exception ex)
             {
-                Util.ErrorHandler.getInstance().handle(ex);
+                ErrorHandler.getInstance().handle(ex);
                 properties.Add(WMIController.ERRO, ex.Message + " - " + ex.StackTrace);
                 list.Add(properties);
                 return list;
@@ -1094,7 +1087,7 @@ namespace RenvoVel
             Dictionary<string, string> properties = new Dictionary<string, string>();
             try
             {
-                list = PrinterFolderSharedBusiness.PropertiesPrint(@"\\" + Environment.MachineName.ToString() + @"\" + ShareName);
+                list = PrinterFolderSharedBusiness.PropertiesPrint(@"\\" + Environment.MachineName + @"\" + ShareName);
                 return list;
             }
             catch (Exception ex)
@@ -1136,7 +1129,7 @@ namespace RenvoVel
             }
             catch (Exception exp)
             {
-                Util.ErrorHandler.getInstance().handle(exp);
+                ErrorHandler.getInstance().handle(exp);
                 properties.Add(WMIController.ERRO, exp.Message + " - " + exp.StackTrace);
                 list.Add(properties);
                 return list;
@@ -1497,15 +1490,14 @@ namespace RenvoVel
         public static string GetRecoveryMediaPath()
         {   
             RecoveryMediaBusiness recoveryMediaBusiness = new RecoveryMediaBusiness();
-            RecoveryMediaInfo recoveryMediaInfo = ((Business.Business<Entity.RecoveryMediaInfo, Business.DataAccess.Interfaces.IRecoveryMediaData>)recoveryMediaBusiness).GetInformation();            
-            string recoveryPath = recoveryMediaInfo.RecoveryPath;
-            return recoveryPath;
+            RecoveryMediaInfo recoveryMediaInfo = recoveryMediaBusiness.GetInformation();
+            return recoveryMediaInfo.RecoveryPath;
             
         }        
 
         public static void RunRnr()
         {
-            Util.RunApplication(Business.BackupBusiness.GetRnRInformation()["rnrApp"].ToString() + @"rnr_simple.exe", null, true);
+            Util.RunApplication(Business.BackupBusiness.GetRnRInformation()["rnrApp"] + @"rnr_simple.exe", null, true);
         }
         
         /// <summary>
