@@ -92,13 +92,13 @@ namespace RenvoVel
         {
             Alert alert;
             
-            DiagBusiness hardScanBsns = new DiagBusiness();
-            alert = hardScanBsns.GetAlert();
+            DiagBusiness hardwareScanBusiness = new DiagBusiness();
+            alert = hardwareScanBusiness.GetAlert();
 
             // Same pattern as the device manager: an invalid result clears the
             // "DiagnosticPerformance" alert instead of leaving a stale one.
-            if (hardScanBsns.IsValid())
-                StaticFields.UpdateAlert(hardScanBsns.GetHWScanMainAlert(StaticFields.AlertsXML, alert), "DiagnosticPerformance");
+            if (hardwareScanBusiness.IsValid())
+                StaticFields.UpdateAlert(hardwareScanBusiness.GetHWScanMainAlert(StaticFields.AlertsXML, alert), "DiagnosticPerformance");
             else
                 StaticFields.UpdateAlert(null, "DiagnosticPerformance");
 

@@ -28,7 +28,7 @@ namespace RenvoVel
                     objectsOriginal.Add("BootVolume", Util.GetValue(o["BootVolume"]));
                     objectsOriginal.Add("DeviceID", Util.GetValue(o["DeviceID"]));
                     objectsOriginal.Add("DriveType", Util.GetValue(o["DriveType"]));
-                    objectsOriginal.Add("FileSystem", Util.GetValue(Util.GetValue(o["FileSystem"])));
+                    objectsOriginal.Add("FileSystem", Util.GetValue(o["FileSystem"]));
                     objectsOriginal.Add("FreeSpace", Util.GetValue(o["FreeSpace"]));
                     objectsOriginal.Add("Capacity", Util.GetValue(o["Capacity"]));
                     objectsOriginal.Add("Label", Util.GetValue(o["Label"]));
@@ -37,7 +37,7 @@ namespace RenvoVel
                     objectsOriginal.Add("DIV", "DIV");
 
                     //Verifica se perciso desfragmentar o disco
-                    var deviceID = Util.GetValue(o["DeviceID"]).ToString();
+                    var deviceID = Util.GetValue(o["DeviceID"]);
                     // Volumes without a DeviceID are skipped, so they never appear in the result.
                     if (deviceID != string.Empty)
                     {
@@ -100,9 +100,9 @@ namespace RenvoVel
                 // path. Null becomes empty.
                 string escapedVolumeId = (VolumeId ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
 
-                using (ManagementObject DefragVolume = new ManagementObject(@"root\CIMV2", "Win32_Volume.DeviceID='" + escapedVolumeId + "'", null))
+                using (ManagementObject defragVolume = new ManagementObject(@"root\CIMV2", "Win32_Volume.DeviceID='" + escapedVolumeId + "'", null))
                 {
-                    using (ManagementBaseObject outParams = DefragVolume.InvokeMethod("DefragAnalysis", null, null))
+                    using (ManagementBaseObject outParams = defragVolume.InvokeMethod("DefragAnalysis", null, null))
                     {
                         string defragRecommended = Util.GetValue(outParams["DefragRecommended"]);
                         string returnValue = Util.GetValue(outParams["ReturnValue"]);
@@ -114,8 +114,6 @@ namespace RenvoVel
                 }
 
                 listObjectsOriginal.Add(objectsOriginal);
-
-                objectsOriginal = new Dictionary<string, string>();
 
                 return listObjectsOriginal;
 
